@@ -1,0 +1,9 @@
+namespace Game
+{
+    public interface ICollision
+    {
+        bool IsVisible { get; set; }
+
+        void Dispose();
+    }
+}

@@ -167,8 +167,9 @@ public class AdsManager : MonoBehaviour
 
         if (loadCrossPromo)
         {
-            // On this path callbackToExecute is not passed on to anything.
             Controller.NavigationController.PushViewController(Controller.NavigationController.GAME_CONTROLLERS.CROSS_PROMO_FULLSCREEN);
+            if (callbackToExecute != null)
+                callbackToExecute();
             return true;
         }
 

@@ -28,7 +28,7 @@ public class GameCameraTweener : MonoBehaviour
             var cbMin = new Vector2(cameraBounds[0].x, cameraBounds[0].y);
             var cbMax = new Vector2(cameraBounds[2].x, cameraBounds[2].y);
             var wbMin = new Vector2(widgetBounds[0].x, widgetBounds[0].y);
-            var wbMax = new Vector2(widgetBounds[2].x, widgetBounds[0].y);
+            var wbMax = new Vector2(widgetBounds[2].x, widgetBounds[2].y);
             return NGUIMath.ConstrainRect(wbMin, wbMax, cbMin, cbMax).sqrMagnitude <= 0.05;
         }
     }

@@ -53,17 +53,16 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             GameObject go = obj as GameObject;
-            if (go && go.activeInHierarchy)
+            if (!go)
+                return;
+            if (go.activeInHierarchy)
                 Host.Disable(go);
-            if (go)
-            {
-                Transform parent = go.transform.parent;
-                if (parent != null)
-                    parent.children.Remove(go.transform);
-                else
-                    Host.roots.Remove(go);
-                Host.Kill(go);
-            }
+            Transform parent = go.transform.parent;
+            if (parent != null)
+                parent.children.Remove(go.transform);
+            else
+                Host.roots.Remove(go);
+            Host.Kill(go);
         }
     }
 

@@ -16,21 +16,6 @@ public class GameTests : SceneTest
     }
 
     [Fact]
-    public void EachPushAddsANewCopyAndDestroyControllerRemovesIt()
-    {
-        GameObject root = Program.StartScene();
-        root.GetComponent<NavigationController>().Set("heartControllerPrefab", null);
-        Host.Load(root);
-
-        Push(NavigationController.GAME_CONTROLLERS.GAME);
-        Push(NavigationController.GAME_CONTROLLERS.HEART);
-        Push(NavigationController.GAME_CONTROLLERS.GAME);
-        Assert.Equal(new[] { "MenuController(Clone)", "GameController(Clone)", "GameController(Clone)" }, Screens(root));
-        GameController.SharedInstance.destroyController();
-        Assert.Equal(new[] { "MenuController(Clone)", "GameController(Clone)" }, Screens(root));
-    }
-
-    [Fact]
     public void AccelerometerMovesByAccelerationTimeAndDeltaAndWrapsPastTheSafeArea()
     {
         var player = new GameObject("Player");

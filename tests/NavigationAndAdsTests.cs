@@ -5,7 +5,7 @@ using Controller;
 using UnityEngine;
 using Xunit;
 
-public class AdsTests : SceneTest
+public class NavigationAndAdsTests : SceneTest
 {
     [Fact]
     public void StartInitialisesPurchasingAndAdsAndPushesTheMenu()
@@ -18,6 +18,21 @@ public class AdsTests : SceneTest
         Assert.Equal(new[] { "MenuController(Clone)" }, Screens(root));
         Run(1);
         Assert.False(AdsManager.NoAdsPurchased);
+    }
+
+    [Fact]
+    public void EachPushAddsANewCopyAndDestroyControllerRemovesIt()
+    {
+        GameObject root = Program.StartScene();
+        root.GetComponent<NavigationController>().Set("heartControllerPrefab", null);
+        Host.Load(root);
+
+        Push(NavigationController.GAME_CONTROLLERS.GAME);
+        Push(NavigationController.GAME_CONTROLLERS.HEART);
+        Push(NavigationController.GAME_CONTROLLERS.GAME);
+        Assert.Equal(new[] { "MenuController(Clone)", "GameController(Clone)", "GameController(Clone)" }, Screens(root));
+        Game.GameController.SharedInstance.destroyController();
+        Assert.Equal(new[] { "MenuController(Clone)", "GameController(Clone)" }, Screens(root));
     }
 
     [Fact]

@@ -487,16 +487,17 @@ namespace UnityEngine
             frame++;
             now += deltaTime;
             Time.deltaTime = Time.smoothDeltaTime = deltaTime;
-            var live = new List<MonoBehaviour>();
-            foreach (GameObject root in roots.ToArray())
-                Collect(root, live);
-            foreach (string message in new[] { "Start", "FixedUpdate", "Update" })
+            List<MonoBehaviour> live = Live();
+            foreach (MonoBehaviour mb in live)
+                if (IsLive(mb) && !mb.started)
+                {
+                    mb.started = true;
+                    Send(mb, "Start");
+                }
+            foreach (string message in new[] { "FixedUpdate", "Update" })
                 foreach (MonoBehaviour mb in live)
-                    if (IsLive(mb) && (message != "Start" || !mb.started))
-                    {
-                        mb.started = true;
+                    if (IsLive(mb))
                         Send(mb, message);
-                    }
             foreach (MonoBehaviour mb in live)
                 foreach (Routine r in mb.routines.ToArray())
                     if (IsLive(mb) && mb.routines.Contains(r) && r.frame < frame && now >= r.resumeAt - 1e-6)
@@ -506,10 +507,7 @@ namespace UnityEngine
 
         public static void Pause(bool pause)
         {
-            var live = new List<MonoBehaviour>();
-            foreach (GameObject root in roots.ToArray())
-                Collect(root, live);
-            foreach (MonoBehaviour mb in live)
+            foreach (MonoBehaviour mb in Live())
                 Send(mb, "OnApplicationPause", pause);
         }
 
@@ -654,6 +652,17 @@ namespace UnityEngine
         private static bool IsLive(MonoBehaviour mb)
         {
             return mb && mb.gameObject.activeInHierarchy;
+        }
+
+        /// <summary>
+        /// The behaviours on the scene's active objects.
+        /// </summary>
+        private static List<MonoBehaviour> Live()
+        {
+            var live = new List<MonoBehaviour>();
+            foreach (GameObject root in roots.ToArray())
+                Collect(root, live);
+            return live;
         }
 
         private static void Collect(GameObject go, List<MonoBehaviour> live)

@@ -26,20 +26,20 @@ namespace Game
                 float rootPanelWidth = GameController.SharedInstance.RootPanel.width;
                 // Half the free width keeps the whole cloud inside the panel. For example, panel
                 // 720 and cloud 200 give x in -260..260.
-                float bls = (rootPanelWidth - cloudWidth) / 2;
+                float halfFreeWidth = (rootPanelWidth - cloudWidth) / 2;
                 // The next cloud goes to the other side of the previous one and at least one cloud
                 // width from it. Example: previous x 100 and width 200 give -260..-100.
                 if (cashedBlockPosition.x > 0)
                 {
-                    cashedBlockPosition.x = UnityEngine.Random.Range(-bls, cashedBlockPosition.x - cloudWidth);
+                    cashedBlockPosition.x = UnityEngine.Random.Range(-halfFreeWidth, cashedBlockPosition.x - cloudWidth);
                 }
                 else if (cashedBlockPosition.x < 0)
                 {
-                    cashedBlockPosition.x = UnityEngine.Random.Range(cashedBlockPosition.x + cloudWidth, bls);
+                    cashedBlockPosition.x = UnityEngine.Random.Range(cashedBlockPosition.x + cloudWidth, halfFreeWidth);
                 }
                 else
                 {
-                    cashedBlockPosition.x = UnityEngine.Random.Range(-bls, bls);
+                    cashedBlockPosition.x = UnityEngine.Random.Range(-halfFreeWidth, halfFreeWidth);
                 }
                 position = cashedBlockPosition;
                 // The next row rises by one height plus 1 to 3 more heights. For height 100 that

@@ -75,7 +75,7 @@ public class AdsManager : MonoBehaviour
         // seconds.
         while (true)
         {
-            ChangeBannerBannerVisivility();
+            ChangeBannerVisibility();
             yield return new WaitForSeconds(30);
         }
     }
@@ -91,7 +91,7 @@ public class AdsManager : MonoBehaviour
 
     }
 
-    private void ChangeBannerBannerVisivility()
+    private void ChangeBannerVisibility()
     {
         if (showAdmob)
         {

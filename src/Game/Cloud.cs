@@ -55,8 +55,7 @@ namespace Game
             get
             {
                 // Next(1, 3) gives 1 or 2, so Cloud_01 or Cloud_02.
-                var rnd = new System.Random();
-                return "Cloud_0" + rnd.Next(1, 3);
+                return "Cloud_0" + new System.Random().Next(1, 3);
             }
         }
         #endregion

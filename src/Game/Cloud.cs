@@ -54,8 +54,8 @@ namespace Game
         {
             get
             {
-                // Next(1, 3) gives 1 or 2, so Cloud_01 or Cloud_02.
-                return "Cloud_0" + new System.Random().Next(1, 3);
+                // Range(1, 3) gives 1 or 2, so Cloud_01 or Cloud_02.
+                return "Cloud_0" + UnityEngine.Random.Range(1, 3);
             }
         }
         #endregion

@@ -105,10 +105,11 @@ namespace Ads
 
         public void PreloadRewardVideo()
         {
-            // Each preload creates a new ad, so the handler on the previous one is removed first.
+            // Each preload creates a new ad, so the previous one is unhooked and destroyed first.
             if (rewardedInterstitialAd != null)
             {
                 rewardedInterstitialAd.OnAdClosed -= HandleRewardBasedVideoClosed;
+                rewardedInterstitialAd.Destroy();
             }
 
             rewardedInterstitialAd = new InterstitialAd(RewardVideoAdUnitId);
@@ -144,8 +145,9 @@ namespace Ads
         public void RequestInterstitial()
         {
             // Every request works on a fresh InterstitialAd, with the previous one's handlers
-            // removed.
+            // removed and the ad destroyed.
             DisposeInterstitialActions();
+            DestroyInterstitial();
             InitInterstitial();
             AdRequest request = new AdRequest.Builder().Build();
             interstitial.LoadAd(request);
